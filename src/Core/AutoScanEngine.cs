@@ -161,8 +161,8 @@ namespace Library.AutoScan.Core
 
                 // The debug folder is deleted on every scan, even with debug off, so files from
                 // one run never mix with the next.
-                string logFolder = $"{Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)}\\ZALTEVEL" +
-                                     $"\\{Assembly.GetCallingAssembly().GetName().Name}";
+                string logFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ZALTEVEL",
+                                     Assembly.GetCallingAssembly().GetName().Name);
                 if (Directory.Exists(logFolder))
                 {
                     Directory.Delete(logFolder, true);
@@ -393,7 +393,7 @@ namespace Library.AutoScan.Core
 
             // A three-digit counter keeps the files sorted up to 999. The first line holds the
             // trimmed lobe indices, then the wavelength and power pairs follow.
-            using (StreamWriter localOSA = new StreamWriter($"{folder}\\local_spectrum_{fileIndex.ToString("000")}.txt"))
+            using (StreamWriter localOSA = new StreamWriter(Path.Combine(folder, $"local_spectrum_{fileIndex.ToString("000")}.txt")))
             {
                 string line = string.Format("{0}\t{1}", mainGrattingLowIndex.ToString(), mainGrattingHighIndex.ToString());
                 localOSA.WriteLine(line);
