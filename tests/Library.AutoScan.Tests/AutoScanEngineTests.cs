@@ -17,7 +17,7 @@ namespace Library.AutoScan.Tests
         private const double Step = 0.01;
 
         /// <summary>
-        /// 1540 to 1560 nm on a -60 dBm floor, with a peak of the given top and depth at each centre.
+        /// 1540 to 1560 nm on a -60 dBm floor, with a peak rising to the given top at each centre.
         /// </summary>
         private static AutoScanSpectrumData Spectrum(params (double Centre, double Top)[] peaks)
         {
@@ -26,8 +26,7 @@ namespace Library.AutoScan.Tests
             {
                 double wl = 1540 + i * Step;
                 data.Wavelengths.Add(wl);
-                data.OpticalPowers.Add(peaks.Select(p => -60 + (p.Top + 60) * Math.Exp(-Math.Pow(wl - p.Centre, 2) / 0.02))
-                                            .DefaultIfEmpty(-60).Max());
+                data.OpticalPowers.Add(peaks.Select(p => -60 + (p.Top + 60) * Math.Exp(-Math.Pow(wl - p.Centre, 2) / 0.02)).Max());
             }
             return data;
         }
