@@ -9,9 +9,9 @@ using Library.AutoScan.Entities;
 namespace Library.AutoScan.Core
 {
     /// <summary>
-    /// Finds peaks one at a time, always taking the strongest left. Each accepted peak is then
-    /// blanked out with negative infinity, and the search repeats until no window passes
-    /// validation.
+    /// Finds peaks one at a time, always taking the strongest left. Each window, accepted or not,
+    /// is then blanked out with negative infinity, and the search repeats until every sample is
+    /// blanked.
     /// </summary>
     public class AutoScanEngine
     {
@@ -279,14 +279,15 @@ namespace Library.AutoScan.Core
                                 // be built.
                                 localPeaks.Add(new AutoScanOpticalPoint(fullSpectrumData.Wavelengths[localPeakIndex], fullSpectrumData.OpticalPowers[localPeakIndex]));
                             }
-
-                            // Assign death zone in OSA in order to avoid analysis on the same peak
-                            for (int index = indexLowLimit; index <= indexHighLimit; index++)
-                            {
-                                fullSpectrumData.OpticalPowers[index] = DEFAULT_DEATH_ZONE_VALUE;
-                            }
-                            peaksScan = true;
                         }
+
+                        // Assign death zone in OSA in order to avoid analysis on the same peak,
+                        // whether it was kept or rejected, and go on with the next strongest
+                        for (int index = indexLowLimit; index <= indexHighLimit; index++)
+                        {
+                            fullSpectrumData.OpticalPowers[index] = DEFAULT_DEATH_ZONE_VALUE;
+                        }
+                        peaksScan = true;
                     }
                 } while (peaksScan);
 
@@ -500,8 +501,8 @@ namespace Library.AutoScan.Core
         }
 
         /// <summary>
-        /// A power-weighted mean. Powers in dBm are usually negative, which still gives a mean
-        /// because numerator and denominator share the sign.
+        /// A mean weighted by each sample's linear power (mW), so the strongest samples count most
+        /// whatever the sign of their dBm values.
         /// </summary>
         private double ComputeCentroidWavelength(List<double> wavelengths, List<double> powers, double thresholdLevel)
         {
@@ -512,8 +513,8 @@ namespace Library.AutoScan.Core
             {
                 if (powers[index] >= thresholdLevel)
                 {
-                    numerator += powers[index] * wavelengths[index];
-                    denominator += powers[index];
+                    numerator += Math.Pow(10, powers[index] / 10) * wavelengths[index];
+                    denominator += Math.Pow(10, powers[index] / 10);
                 }
             }
             // If no sample reaches the threshold the denominator is zero and the result is NaN.
@@ -538,12 +539,15 @@ namespace Library.AutoScan.Core
         }
 
         /// <summary>
-        /// Linear interpolation between the nearest samples either side of the centroid. Last and
-        /// First throw if no sample lies strictly below or above it, as when the lobe is a single
-        /// point.
+        /// Linear interpolation between the nearest samples either side of the centroid. A lobe of a
+        /// single point has no such samples, so it keeps that point's power.
         /// </summary>
         private double ComputeInterpolatedPower(List<double> wavelengths, List<double> powers, double centroidWavelength)
         {
+            if (wavelengths.Count == 1)
+            {
+                return powers[0];
+            }
             // Encontre a maior wavelength abaixo do valor
             double localLowerWavelength = wavelengths.Last(wl => wl < centroidWavelength);
             // Encontre a menor wavelength acima do valor

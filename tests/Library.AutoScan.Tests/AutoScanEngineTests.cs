@@ -45,6 +45,15 @@ namespace Library.AutoScan.Tests
             // Interpolated between the samples either side of the centre, within a sample's drop of the top.
             Assert.Equal(new[] { -20.0, -15.0, -10.0 }, peaks.Select(p => p.OpticalPower), new Tolerance(0.3));
             Assert.Equal(powersBefore, data.OpticalPowers);
+
+            // A top above 0 dBm, off the sample grid, and a lobe one sample wide at 1550 nm.
+            var awkward = Spectrum((1545.004, 3.6));
+            awkward.OpticalPowers[1000] = -10;
+
+            peaks = new AutoScanEngine().ScanSpectrum(awkward);
+
+            Assert.Equal(new[] { 1545.004, 1550.0 }, peaks.Select(p => p.Wavelength), new Tolerance(Step / 2));
+            Assert.Equal(new[] { 3.6, -10.0 }, peaks.Select(p => p.OpticalPower), new Tolerance(0.3));
         }
 
         [Fact]
@@ -117,8 +126,8 @@ namespace Library.AutoScan.Tests
         {
             var engine = new AutoScanEngine();
 
-            // Cut off by the spectrum's lower border, and weaker, so it is checked after the full peak.
-            var cutOff = engine.ScanSpectrum(Spectrum((1540.02, -20), (1550, -10)));
+            // Cut off by the spectrum's lower border, and stronger, so the scan must go on past it.
+            var cutOff = engine.ScanSpectrum(Spectrum((1540.02, -10), (1550, -20)));
             // Only 8 dB above the floor, below the 10 dB threshold.
             var shallow = engine.ScanSpectrum(Spectrum((1545, -52), (1550, -10)));
 
