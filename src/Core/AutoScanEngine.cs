@@ -513,8 +513,9 @@ namespace Library.AutoScan.Core
             {
                 if (powers[index] >= thresholdLevel)
                 {
-                    numerator += Math.Pow(10, powers[index] / 10) * wavelengths[index];
-                    denominator += Math.Pow(10, powers[index] / 10);
+                    double linearPower = Math.Pow(10, powers[index] / 10);
+                    numerator += linearPower * wavelengths[index];
+                    denominator += linearPower;
                 }
             }
             // If no sample reaches the threshold the denominator is zero and the result is NaN.
