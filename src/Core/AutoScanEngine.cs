@@ -185,11 +185,10 @@ namespace Library.AutoScan.Core
                         int indexHighLimit;
                         int indexLowLimit;
                         
-                        double wavelengthDeathZoneWidth = FbgDeathZoneWidth;
                         // The half width is counted in samples. A 2 nm zone with a 0.01 nm step
                         // spans ±100 samples, and the cast truncates toward zero.
-                        indexLowLimit = (int)(localPeakIndex - (wavelengthDeathZoneWidth / 2 / wavelengthStep));
-                        indexHighLimit = (int)(localPeakIndex + (wavelengthDeathZoneWidth / 2 / wavelengthStep));
+                        indexLowLimit = (int)(localPeakIndex - (FbgDeathZoneWidth / 2 / wavelengthStep));
+                        indexHighLimit = (int)(localPeakIndex + (FbgDeathZoneWidth / 2 / wavelengthStep));
 
                         if (indexLowLimit < 0)
                         {
@@ -475,9 +474,7 @@ namespace Library.AutoScan.Core
         {
             AutoScanOpticalPoint localCentroid = null;
 
-            int localWLCount = localWavelengths.Count;
-            int localPowerCount = localPowers.Count;
-            if (localPowerCount > 0 && localPowerCount == localWLCount)
+            if (localPowers.Count > 0 && localPowers.Count == localWavelengths.Count)
             {
                 // Only samples within AutoScanThresholdLevel dB of the maximum are weighted.
                 double threshold = localPowers.Max() - AutoScanThresholdLevel;
