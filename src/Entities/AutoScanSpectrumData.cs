@@ -71,8 +71,7 @@ namespace Library.AutoScan.Entities
         /// </summary>
         public object Clone()
         {
-            var clonedData = new AutoScanSpectrumData(new List<double>(this.Wavelengths), new List<double>(this.OpticalPowers));
-            return clonedData;
+            return new AutoScanSpectrumData(new List<double>(this.Wavelengths), new List<double>(this.OpticalPowers));
         }
 
     }
